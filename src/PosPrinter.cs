@@ -255,7 +255,7 @@ public class PosPrinter {
     public static void WindowPrint(byte[] imagedata, string logopos, int mpapersize, string contentdata, string headerdata, string headalign, string headsize, string footdata, string footalign, string footsize)
     {
 
-        // Only stores the arguments in the statics; nothing here starts printing.
+        // Stores the arguments in the statics that PrintReceiptPage draws from, then prints them.
         logodata = imagedata;
         logoposition = logopos;
         papersize = mpapersize;
@@ -286,6 +286,10 @@ public class PosPrinter {
                 content += "===================================\n";
             }
         }
+
+        PrintDocument document = new PrintDocument();
+        document.PrintPage += PrintReceiptPage;
+        document.Print();
     }
 
     /// <summary>
