@@ -38,19 +38,17 @@ namespace UnityEngine
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
     }
 
+    /// <summary>Sprites here keep no geometry, so the vectors and rectangles that describe it hold nothing.</summary>
     public struct Vector2
     {
         public static readonly Vector2 zero = new Vector2(0, 0);
-        public float x, y;
 
-        public Vector2(float x, float y) { this.x = x; this.y = y; }
+        public Vector2(float x, float y) { }
     }
 
     public struct Rect
     {
-        public Vector2 position, size;
-
-        public Rect(Vector2 position, Vector2 size) { this.position = position; this.size = size; }
+        public Rect(Vector2 position, Vector2 size) { }
     }
 
     /// <summary>Set by whoever plays the engine, once a frame.</summary>
