@@ -57,7 +57,7 @@ namespace UnityEngine
         public static float deltaTime;
     }
 
-    public enum KeyCode { None, Alpha1 }
+    public enum KeyCode { Alpha1 }
 
     public static class Input
     {
