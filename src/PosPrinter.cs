@@ -5,6 +5,10 @@ using UnityEngine;
 
 using System.Drawing;
 using System.Drawing.Printing;
+// The engine has its own Font, FontStyle and Color; the receipt page draws with System.Drawing's.
+using Font = System.Drawing.Font;
+using FontStyle = System.Drawing.FontStyle;
+using Color = System.Drawing.Color;
 
 
 
@@ -328,6 +332,10 @@ public class PosPrinter {
         topmargin += e.Graphics.MeasureString(content, regularfont).Height;
         e.Graphics.DrawString(foot, FoodFont, drawBrush, new RectangleF(leftmargin, topmargin, printwidth, maxheight), centeralign);
         topmargin += e.Graphics.MeasureString(foot, regularfont).Height;
+
+        // Releases the page's GDI handles.
+        foreach (IDisposable handle in new IDisposable[] { titlefont, regularfont, FoodFont, drawBrush, centeralign, leftalign, rightalign })
+            handle.Dispose();
     }
 
     //POS LOCAL

@@ -82,7 +82,12 @@ public class test : MonoBehaviour
 			}
 			Debug.Log ("start write file " + www.bytes.Length);
 
-			System.IO.File.WriteAllBytes (deviceDbPath, www.bytes);
+			// A failed download writes nothing, so the next call tries the copy again.
+			if (string.IsNullOrEmpty (www.error)) {
+				System.IO.File.WriteAllBytes (deviceDbPath, www.bytes);
+			} else {
+				Debug.Log (www.error);
+			}
 		}
 	}
 
@@ -121,6 +126,8 @@ public class test : MonoBehaviour
 					string sqlQuery = "select * from tblplayer";
 					using (var dbCmd = new SqliteCommand (sqlQuery, dbCon)) {
 						using (SqliteDataReader reader = dbCmd.ExecuteReader ()) {
+							// Each read starts afresh, so the images show this read's pictures.
+							tex2d.Clear ();
 							while (reader.Read ()) {
 								Debug.Log (reader ["id"]);
 								Debug.Log (reader ["username"]);
@@ -132,8 +139,6 @@ public class test : MonoBehaviour
 								// catch logs it, and later rows are not read.
 								Texture2D tx2d = new Texture2D (2, 2);
 								tx2d.LoadImage ((byte[])reader ["pict"]);
-								// The list is never cleared, so repeated calls keep earlier
-								// textures ahead of new ones.
 								tex2d.Add (tx2d);
 							}
 						}

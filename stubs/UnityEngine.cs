@@ -88,15 +88,24 @@ namespace UnityEngine
             Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "Player")).FullName;
     }
 
-    /// <summary>Reads a local file, a plain path or a file:// address, at once.</summary>
+    /// <summary>Reads a local file, a plain path or a file:// address, at once; as in the engine, a failed
+    /// download gives no bytes and says why in error.</summary>
     public class WWW
     {
         public bool isDone = true;
-        public byte[] bytes;
+        public byte[] bytes = new byte[0];
+        public string error;
 
         public WWW(string url)
         {
-            bytes = File.ReadAllBytes(url.StartsWith("file://") ? new Uri(url).LocalPath : url);
+            try
+            {
+                bytes = File.ReadAllBytes(url.StartsWith("file://") ? new Uri(url).LocalPath : url);
+            }
+            catch (IOException e)
+            {
+                error = e.Message;
+            }
         }
     }
 

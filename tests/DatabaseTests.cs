@@ -49,6 +49,11 @@ public class DatabaseTests
     [Fact]
     public void CheckFileDBCopiesTheBundledDatabaseOnlyWhenMissing()
     {
+        string streamed = Path.Combine(Application.streamingAssetsPath, "testdb.db");
+        File.Move(streamed, streamed + ".away");
+        Output.Of(scene.CheckFileDB);
+        Assert.False(File.Exists(copy));
+        File.Move(streamed + ".away", streamed);
         Output.Of(scene.CheckFileDB);
         Assert.Equal(File.ReadAllBytes(bundled), File.ReadAllBytes(copy));
         File.WriteAllText(copy, "kept");
