@@ -65,8 +65,8 @@ public class PosPrinter {
         // UnityPlayer.currentActivity.
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaClass ImagePicker = new AndroidJavaClass("com.printer.epos.Csprinter");
-        ImagePicker.CallStatic("ShowText", jo, info);
+        AndroidJavaClass printer = new AndroidJavaClass("com.printer.epos.Csprinter");
+        printer.CallStatic("ShowText", jo, info);
     }
 
     //Bluetooth
@@ -206,8 +206,8 @@ public class PosPrinter {
     {
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaClass bluetooth = new AndroidJavaClass("com.printer.Posusb");
-        bluetooth.CallStatic("Init", jo);
+        AndroidJavaClass usb = new AndroidJavaClass("com.printer.Posusb");
+        usb.CallStatic("Init", jo);
     }
 
     /// <summary>
@@ -230,8 +230,8 @@ public class PosPrinter {
 
     public static void TestPrintUSB(string msg)
     {
-        AndroidJavaClass bluetooth = new AndroidJavaClass("com.printer.Posusb");
-        bluetooth.CallStatic("TestPrint", msg);
+        AndroidJavaClass usb = new AndroidJavaClass("com.printer.Posusb");
+        usb.CallStatic("TestPrint", msg);
     }
 
     public static void TestPrintReceiptUSB(byte[] imagedata)
@@ -312,7 +312,7 @@ public class PosPrinter {
         Font titlefont = new Font("Arial", 12, FontStyle.Bold);
         Font regularfont = new Font("Consolas", 9, FontStyle.Regular);
         //Size the custom font used for the receipt and print a string with it
-        Font FoodFont = new Font(regularfont.FontFamily, 6);
+        Font receiptfont = new Font(regularfont.FontFamily, 6);
 
         SolidBrush drawBrush = new SolidBrush(Color.Black);
         StringFormat centeralign = new StringFormat();
@@ -326,15 +326,15 @@ public class PosPrinter {
 
         // Text is drawn in the 6-point font but advanced by heights measured in the 9-point font,
         // so gaps exceed the drawn text.
-        e.Graphics.DrawString(header, FoodFont, drawBrush, new RectangleF(leftmargin, topmargin, printwidth, maxheight), centeralign);
+        e.Graphics.DrawString(header, receiptfont, drawBrush, new RectangleF(leftmargin, topmargin, printwidth, maxheight), centeralign);
         topmargin += e.Graphics.MeasureString(header, regularfont).Height;
-        e.Graphics.DrawString(content, FoodFont, drawBrush, new RectangleF(leftmargin, topmargin, printwidth, maxheight), leftalign);
+        e.Graphics.DrawString(content, receiptfont, drawBrush, new RectangleF(leftmargin, topmargin, printwidth, maxheight), leftalign);
         topmargin += e.Graphics.MeasureString(content, regularfont).Height;
-        e.Graphics.DrawString(foot, FoodFont, drawBrush, new RectangleF(leftmargin, topmargin, printwidth, maxheight), centeralign);
+        e.Graphics.DrawString(foot, receiptfont, drawBrush, new RectangleF(leftmargin, topmargin, printwidth, maxheight), centeralign);
         topmargin += e.Graphics.MeasureString(foot, regularfont).Height;
 
         // Releases the page's GDI handles.
-        foreach (IDisposable handle in new IDisposable[] { titlefont, regularfont, FoodFont, drawBrush, centeralign, leftalign, rightalign })
+        foreach (IDisposable handle in new IDisposable[] { titlefont, regularfont, receiptfont, drawBrush, centeralign, leftalign, rightalign })
             handle.Dispose();
     }
 
