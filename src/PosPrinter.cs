@@ -130,15 +130,13 @@ public class PosPrinter {
     public static List<DeviceInfo> GetDeviceList()
     {
         LoadBluetoothDevice();
-        List<DeviceInfo> devicelist = new List<DeviceInfo>();
         AndroidJavaClass bluetooth = new AndroidJavaClass("com.printer.Posbt");
         string items = bluetooth.CallStatic<string>("GetJsonDeviceList");
         Debug.Log(items);
         // Wraps the plugin's bare JSON array, e.g. [{"address":"..","name":".."}], as
         // {"Items":[...]} so the wrapper can parse it.
         string newJson = "{\"Items\":" + items + "}";
-        devicelist = PosPrinter.FromJsonToList<DeviceInfo>(newJson);
-        return devicelist;
+        return PosPrinter.FromJsonToList<DeviceInfo>(newJson);
     }
 
     public static void TestPrintBluetooth(string msg)

@@ -57,11 +57,8 @@ public class test : MonoBehaviour
 	}
 	public void CheckFileDB ()
 	{
-		var replicaPath = string.Empty;
-		var deviceDbPath = string.Empty;
-
-		replicaPath = System.IO.Path.Combine (Application.streamingAssetsPath, dbname);
-		deviceDbPath = System.IO.Path.Combine (Application.persistentDataPath, dbname);
+		var replicaPath = System.IO.Path.Combine (Application.streamingAssetsPath, dbname);
+		var deviceDbPath = System.IO.Path.Combine (Application.persistentDataPath, dbname);
 
 		Debug.Log (replicaPath);
 		Debug.Log (deviceDbPath);
