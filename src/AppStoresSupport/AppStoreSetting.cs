@@ -6,7 +6,7 @@ namespace AppStoresSupport
 /// <summary>
 /// Serializable, so Unity stores these fields; both strings start empty.
 /// </summary>
-[System.SerializableAttribute]
+[System.Serializable]
 	public class AppStoreSetting{
 		public bool IsTestMode;
 		public string AppID = string.Empty;
